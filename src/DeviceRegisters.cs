@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Win32;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
@@ -2122,5 +2123,34 @@ namespace WPFControl
                 reference.Add(new FieldValue(baseword + var.ToString() + ": " + descrpition + " " + var.ToString(), (ushort)(start + var)));
             }
         }
+    }
+
+    /// <summary>
+    /// Public fields so XmlSerializer can write them; filled by DumpRegistersXML.
+    /// </summary>
+    public class xmlRegisterDetailed
+    {
+        public Byte address;
+        public String name;
+        public String description;
+        public registerspace registerspace;
+        public Collection<xmlRegisterFieldDetailed> fields;
+    }
+
+    public class xmlRegisterFieldDetailed
+    {
+        public accessibility Accesslevel;
+        public String Description;
+        public uint FieldLength;
+        public uint FieldStartBit;
+        public uint FieldStopBit;
+        public String FieldString;
+        public Collection<xmlRegisterFieldValueDetailed> values;
+    }
+
+    public class xmlRegisterFieldValueDetailed
+    {
+        public UInt16 Value;
+        public String ValueString;
     }
 }

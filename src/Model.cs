@@ -289,7 +289,7 @@ namespace WPFControl
                                         _RDYstate = false;
                                     }
                                 }
-                                if (thisField.FieldString == "NFLT")
+                                if (thisField.FieldString == "FLT")
                                 {
                                     if (thisField.SelectedNumValue == 1)
                                     {
