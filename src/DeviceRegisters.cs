@@ -345,10 +345,10 @@ namespace WPFControl
                 new FieldValue("FLYRCYC0: no retry", 0),
                 new FieldValue("FLYRCYC1: 1 retry cycle", 1),
             };
-            // The two hand-written entries cover codes 0 and 1. The helper then appends sixteen
-            // generated entries after them, with stored codes that start at 2 while their label
-            // suffixes start at 0.
-            this.FieldValueCreator(tFLYRCYCvalueCollection, "FLYRCYC", 0x10, 2);
+            // The two hand-written entries cover codes 0 and 1. The helper then appends fourteen
+            // generated entries after them, FLYRCYC2 to FLYRCYC15 with codes 2 to 15, which fills
+            // the 4-bit field.
+            this.FieldValueCreator(tFLYRCYCvalueCollection, "FLYRCYC", 0x0E, 2);
             RegisterField FLYRCYC = new RegisterField("FLYRCYC", 8, 11, accessibility.readwrite, "Number of restart cycles until fault", tFLYRCYCvalueCollection);
 
             RegisterField OCPINJFLT = new RegisterField("OCPINJFLT", 14, 14, accessibility.readwrite, "Inject flyback OCP error",
@@ -435,10 +435,11 @@ namespace WPFControl
                      new FieldValue("TRISTATE: ADCPWMENAB not used, output tristated", 4)
                  });
             ObservableCollection<FieldValue> tDeadvalue = new ObservableCollection<FieldValue>();
-            for (ushort var = 0; var < 64; var++)
+            for (ushort var = 0; var < 32; var++)
             {
                 // The step is 25 ns, and code 0 already counts as one step. Code 0 gives 25.0 ns,
-                // code 1 gives 50.0 ns and code 63 gives 1600.0 ns, so the list holds 64 entries.
+                // code 1 gives 50.0 ns and code 31 gives 800.0 ns, so the list holds the 32 codes
+                // of the 5-bit field.
                 double value = 25.0 * (var + 1);
                 string VString = "tdead = " + value.ToString("0.0") + " ns";
                 tDeadvalue.Add(new FieldValue(VString, var));
@@ -2102,14 +2103,13 @@ namespace WPFControl
         }
         void FieldValueCreator(ObservableCollection<FieldValue> reference, string baseword, uint count, byte start)
         {
-            // The label suffix always counts from 0, while the stored value counts from start.
-            // With a nonzero start, the number in the label and the stored code differ by start. A
-            // count of 0 adds nothing. The sum is narrowed to ushort, so start plus count has to
-            // stay within 0..65535. Example: ("VOCPD", 4, 0) appends VOCPD0..VOCPD3 with codes
+            // The label suffix and the stored value both count from start. A count of 0 adds
+            // nothing. The sum is narrowed to ushort, so start plus count has to stay within
+            // 0..65535. Example: ("VOCPD", 4, 0) appends VOCPD0..VOCPD3 with codes
             // 0..3.
             for (uint var = 0; var < count; var++)
             {
-                reference.Add(new FieldValue(baseword + var.ToString(), (ushort)(start + var)));
+                reference.Add(new FieldValue(baseword + (start + var).ToString(), (ushort)(start + var)));
             }
         }
         void FieldValueCreator(ObservableCollection<FieldValue> reference, string baseword, string descrpition, uint count, byte start)
@@ -2120,7 +2120,7 @@ namespace WPFControl
             // with code 0, up to "IADCREF3: ADC1 current source 3" with code 3.
             for (uint var = 0; var < count; var++)
             {
-                reference.Add(new FieldValue(baseword + var.ToString() + ": " + descrpition + " " + var.ToString(), (ushort)(start + var)));
+                reference.Add(new FieldValue(baseword + (start + var).ToString() + ": " + descrpition + " " + (start + var).ToString(), (ushort)(start + var)));
             }
         }
     }

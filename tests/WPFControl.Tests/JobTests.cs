@@ -297,6 +297,13 @@ namespace WPFControl.Tests
             Assert.Equal("#AB377A", rdy.SelectionChangedColor);
             Assert.Equal("SET", rdy.SelectedValue.ValueString);
             Assert.Equal("#5EA290", rdy.SelectionChangedColor);
+
+            // Each listed value fits its field and has a label of its own.
+            foreach (RegisterField field in mhighside.AllRegisters.Where(r => r.Fields != null).SelectMany(r => r.Fields))
+            {
+                Assert.All(field.Values, v => Assert.True(v.Value < (1 << (int)field.FieldLength), field.FieldString + " " + v.ValueString));
+                Assert.Equal(field.Values.Count, field.Values.Select(v => v.ValueString).Distinct().Count());
+            }
         }
 
         [Fact]
