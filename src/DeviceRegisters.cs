@@ -2105,8 +2105,7 @@ namespace WPFControl
         {
             // The label suffix and the stored value both count from start. A count of 0 adds
             // nothing. The sum is narrowed to ushort, so start plus count has to stay within
-            // 0..65535. Example: ("VOCPD", 4, 0) appends VOCPD0..VOCPD3 with codes
-            // 0..3.
+            // 0..65535. Example: ("VOCPD", 4, 0) appends VOCPD0..VOCPD3 with codes 0..3.
             for (uint var = 0; var < count; var++)
             {
                 reference.Add(new FieldValue(baseword + (start + var).ToString(), (ushort)(start + var)));

@@ -5,8 +5,8 @@
 // The board: one bridge, attached while Attached is true. Behind each gate-driver chip select a
 // 16-bit register file: the frame { crc, 0xFF, 0, addr } reads register addr, any other 4-byte
 // frame { crc, addr, high, low } writes it, and the reply carries in bytes 2 and 3 the register
-// addressed by the previous frame on that chip select. Behind the expander's chip select its
-// registers, written by 3-byte frames { opcode, register, value }.
+// addressed by the previous frame on that chip select. The expander's 3-byte frames
+// { opcode, register, value } are only recorded.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -37,7 +37,6 @@ namespace mcp2210_dll_m
         public static uint GpioDirections = 0x1FF;
         public static uint GpioLevels;
 
-        static Byte[,] mexpander_registers = new Byte[9, 256];
         static Byte[] mlast_address = new Byte[9];
         static uint mtransfer_size;
 
@@ -89,10 +88,7 @@ namespace mcp2210_dll_m
             Frames.Add(new KeyValuePair<uint, Byte[]>(cs, (Byte[])pdataTx.Clone()));
 
             if (ptxferSize == 3)
-            {
-                mexpander_registers[cs, pdataTx[1]] = pdataTx[2];
                 return M_E_SUCCESS;
-            }
 
             Byte previous = mlast_address[cs];
             pdataRx[2] = (Byte)(Registers[cs, previous] >> 8);
