@@ -173,38 +173,38 @@ namespace WPFControl
                 XmlSerializer ser = new XmlSerializer(typeof(Collection<xmlRegisterDetailed>));
                 // The registers are walked in list order, so the XML follows the AllRegisters
                 // order and not the register addresses.
-                foreach (Register var in AllRegisters)
+                foreach (Register thisRegister in AllRegisters)
                 {
                     xmlRegisterDetailed regDetailcurrent = new xmlRegisterDetailed();
-                    regDetailcurrent.address = var.Address;
-                    regDetailcurrent.name = var.Name;
-                    regDetailcurrent.description = var.Description;
-                    regDetailcurrent.registerspace = var.RegisterSpace;
+                    regDetailcurrent.address = thisRegister.Address;
+                    regDetailcurrent.name = thisRegister.Name;
+                    regDetailcurrent.description = thisRegister.Description;
+                    regDetailcurrent.registerspace = thisRegister.RegisterSpace;
                     // The fields collection is created even when the register has no fields. Such
                     // a register still serialises, with an empty fields element.
                     regDetailcurrent.fields = new Collection<xmlRegisterFieldDetailed>();
                     // A register whose Fields is null is exported with the empty collection
                     // created above.
-                    if (var.Fields != null)
+                    if (thisRegister.Fields != null)
                     {
-                        foreach (RegisterField var2 in var.Fields)
+                        foreach (RegisterField thisField in thisRegister.Fields)
                         {
                             xmlRegisterFieldDetailed fieldDetail = new xmlRegisterFieldDetailed();
-                            fieldDetail.Accesslevel = var2.Accesslevel;
-                            fieldDetail.Description = var2.Description;
-                            fieldDetail.FieldLength = var2.FieldLength;
-                            fieldDetail.FieldStartBit = var2.FieldStartBit;
-                            fieldDetail.FieldStopBit = var2.FieldStopBit;
-                            fieldDetail.FieldString = var2.FieldString;
+                            fieldDetail.Accesslevel = thisField.Accesslevel;
+                            fieldDetail.Description = thisField.Description;
+                            fieldDetail.FieldLength = thisField.FieldLength;
+                            fieldDetail.FieldStartBit = thisField.FieldStartBit;
+                            fieldDetail.FieldStopBit = thisField.FieldStopBit;
+                            fieldDetail.FieldString = thisField.FieldString;
                             // The values collection is created before the loop, so a field whose
                             // value list is empty serialises with an empty values element.
                             fieldDetail.values = new Collection<xmlRegisterFieldValueDetailed>();
-                            foreach (FieldValue var3 in var2.Values)
+                            foreach (FieldValue thisFieldValue in thisField.Values)
                             {
 
                                 xmlRegisterFieldValueDetailed valueDetail = new xmlRegisterFieldValueDetailed();
-                                valueDetail.Value = var3.Value;
-                                valueDetail.ValueString = var3.ValueString;
+                                valueDetail.Value = thisFieldValue.Value;
+                                valueDetail.ValueString = thisFieldValue.ValueString;
                                 fieldDetail.values.Add(valueDetail);
                             }
                             regDetailcurrent.fields.Add(fieldDetail);
@@ -279,17 +279,17 @@ namespace WPFControl
             // Only codes 36 to 255 are listed, which is 220 entries in the 8-bit field in bits 0
             // to 7. Codes 0 to 35 get no entry. The loop variable is ushort, so it goes straight
             // into FieldValue as the stored code without a cast.
-            for (ushort var = 36; var < 256; var++)
+            for (ushort code = 36; code < 256; code++)
             {
-                // The double literal forces a floating-point division, because var + 1 is an int.
+                // The double literal forces a floating-point division, because code + 1 is an int.
                 // The code acts as a divider: frequency in kHz = 20000 / (code + 1). Example: code
                 // 36 gives 20000 / 37 = 540.54 kHz, and code 99 gives 20000 / 100 = 200.00 kHz. A
                 // larger code means a lower switching frequency.
-                double value = 20000.000 / (var + 1);
+                double value = 20000.000 / (code + 1);
                 // ToString with a format string follows the current culture. The decimal separator
                 // in the label can therefore be a comma on some systems, for example "540,54".
                 string VString = "fsw-out: " + value.ToString("0.00") + " kHz";
-                tFlyfreqvalueCollection.Add(new FieldValue(VString, var));
+                tFlyfreqvalueCollection.Add(new FieldValue(VString, code));
             }
 
             RegisterField FLYFREQ = new RegisterField("FLYFREQ", 0, 7, accessibility.readwrite, "Frequency Selection", tFlyfreqvalueCollection);
@@ -381,14 +381,14 @@ namespace WPFControl
         void CreateFLYBACKC4()
         {
             ObservableCollection<FieldValue> tFlydeadvalue = new ObservableCollection<FieldValue>();
-            for (ushort var = 0; var < 4; var++)
+            for (ushort code = 0; code < 4; code++)
             {
                 // The dead time grows in 1.6 ms steps, and code 0 already counts as one step. Code
                 // 0 gives 1.600 ms and code 3 gives 6.400 ms, which covers all four codes of the
                 // 2-bit field.
-                double value = 1.6 * (var + 1);
+                double value = 1.6 * (code + 1);
                 string VString = "tdeadfly = " + value.ToString("0.000") + " ms";
-                tFlydeadvalue.Add(new FieldValue(VString, var));
+                tFlydeadvalue.Add(new FieldValue(VString, code));
             }
 
             RegisterField FLYRSTT = new RegisterField("FLYRSTT", 4, 5, accessibility.readwrite, "Dead time between restart trials", tFlydeadvalue);
@@ -435,14 +435,14 @@ namespace WPFControl
                      new FieldValue("TRISTATE: ADCPWMENAB not used, output tristated", 4)
                  });
             ObservableCollection<FieldValue> tDeadvalue = new ObservableCollection<FieldValue>();
-            for (ushort var = 0; var < 32; var++)
+            for (ushort code = 0; code < 32; code++)
             {
                 // The step is 25 ns, and code 0 already counts as one step. Code 0 gives 25.0 ns,
                 // code 1 gives 50.0 ns and code 31 gives 800.0 ns, so the list holds the 32 codes
                 // of the 5-bit field.
-                double value = 25.0 * (var + 1);
+                double value = 25.0 * (code + 1);
                 string VString = "tdead = " + value.ToString("0.0") + " ns";
-                tDeadvalue.Add(new FieldValue(VString, var));
+                tDeadvalue.Add(new FieldValue(VString, code));
             }
 
             RegisterField DEADT = new RegisterField("DEADT", 8, 12, accessibility.readwrite, "Dead time configuration", tDeadvalue);
@@ -536,12 +536,12 @@ namespace WPFControl
             {
             };
             // This adds 32 entries, codes 0 to 31.
-            for (uint var = 0; var < 32; var++)
+            for (uint code = 0; code < 32; code++)
             {
                 // This list is zero-based, unlike the dead-time lists: code 0 means no delay, code
                 // 1 gives 400 ns and code 31 gives 12400 ns. The product is computed in uint, and
                 // only the code is narrowed to ushort. Codes 32 and above get no entry.
-                TASCDelay.Add(new FieldValue("tASCDELAY: " + (var * 400).ToString() + " ns", (ushort)(var)));
+                TASCDelay.Add(new FieldValue("tASCDELAY: " + (code * 400).ToString() + " ns", (ushort)code));
             }
 
             // ASCDEL
@@ -1694,33 +1694,33 @@ namespace WPFControl
 
             // STOFFPT
             ObservableCollection<FieldValue> STOFFPTvalueCollection = new ObservableCollection<FieldValue>();
-            for (ushort var = 0; var < 64; var++)
+            for (ushort code = 0; code < 64; code++)
             {
                 // The plateau time is 50 ns per code. Code 10 gives 500.0 ns and code 63 gives
                 // 3150.0 ns.
-                double value = 50.0 * var;
+                double value = 50.0 * code;
                 string VString = "ttltOffplt = " + value.ToString("0.0") + " ns";
                 // Code 0 does not mean zero time. Its label names 64 steps of 50 ns, so the
                 // computed "0.0 ns" text is replaced for this one entry only. The stored code
                 // stays 0.
-                if (var == 0)
+                if (code == 0)
                 {
                     VString = "ttltOffplt = 64*50ns";
                 }
-                STOFFPTvalueCollection.Add(new FieldValue(VString, var));
+                STOFFPTvalueCollection.Add(new FieldValue(VString, code));
             }
 
             RegisterField STOFFPT = new RegisterField("STOFFPT", 4, 9, accessibility.readwrite, "Soft off plateau time",
                STOFFPTvalueCollection);
 
             ObservableCollection<FieldValue> STOFFRCvalueCollection = new ObservableCollection<FieldValue>();
-            for (ushort var = 0; var < 64; var++)
+            for (ushort code = 0; code < 64; code++)
             {
                 // The ramp setting uses zero-based 25 ns steps. Code 0 gives 0.0 ns, code 20 gives
                 // 500.0 ns and code 63 gives 1575.0 ns.
-                double value = 25.0 * var;
+                double value = 25.0 * code;
                 string VString = "tsoftoff = " + value.ToString("0.0") + " ns";
-                STOFFRCvalueCollection.Add(new FieldValue(VString, var));
+                STOFFRCvalueCollection.Add(new FieldValue(VString, code));
             }
 
             RegisterField STOFFRC = new RegisterField("STOFFRC", 10, 15, accessibility.readwrite, "Soft off ramp down configuration",
@@ -1790,39 +1790,39 @@ namespace WPFControl
             ObservableCollection<FieldValue> GMBTvaluecollection = new ObservableCollection<FieldValue>()
             {
             };
-            for (ushort var = 0; var < 4; var++)
+            for (ushort code = 0; code < 4; code++)
             {
-                string VString = "tGMBTx" + var.ToString() + ":";
+                string VString = "tGMBTx" + code.ToString() + ":";
                 // Code 0 switches gate monitoring off rather than selecting a zero blanking time.
                 // Codes 1 to 3 carry only their index in the text.
-                if (var == 0)
+                if (code == 0)
                 {
                     VString = VString + " Disable gate monitoring";
                 }
                 else
                 {
-                    VString = VString + " Dynamic/static gate monitoring blanking time " + var.ToString();
+                    VString = VString + " Dynamic/static gate monitoring blanking time " + code.ToString();
                 }
-                GMBTvaluecollection.Add(new FieldValue(VString, var));
+                GMBTvaluecollection.Add(new FieldValue(VString, code));
             }
             RegisterField GMBT = new RegisterField("GMBT", 1, 2, accessibility.readwrite, "Gate monitoring blanking time selection", GMBTvaluecollection);
 
 
             ObservableCollection<FieldValue> OSMBTvaluecollection = new ObservableCollection<FieldValue>();
-            for (ushort var = 0; var < 4; var++)
+            for (ushort code = 0; code < 4; code++)
             {
-                string VString = "tOUTMBTx" + var.ToString() + ":";
+                string VString = "tOUTMBTx" + code.ToString() + ":";
                 // This has the same layout as the gate monitoring list: code 0 switches output
                 // stage monitoring off, and codes 1 to 3 are blanking time choices.
-                if (var == 0)
+                if (code == 0)
                 {
                     VString = VString + " Disable output stage monitoring";
                 }
                 else
                 {
-                    VString = VString + " Dynamic/static output stage monitoring blanking time " + var.ToString();
+                    VString = VString + " Dynamic/static output stage monitoring blanking time " + code.ToString();
                 }
-                OSMBTvaluecollection.Add(new FieldValue(VString, var));
+                OSMBTvaluecollection.Add(new FieldValue(VString, code));
             }
             RegisterField OSMBT = new RegisterField("OSMBT", 3, 4, accessibility.readwrite, "Output stage monitoring blanking time selection", OSMBTvaluecollection);
 
@@ -2106,20 +2106,20 @@ namespace WPFControl
             // The label suffix and the stored value both count from start. A count of 0 adds
             // nothing. The sum is narrowed to ushort, so start plus count has to stay within
             // 0..65535. Example: ("VOCPD", 4, 0) appends VOCPD0..VOCPD3 with codes 0..3.
-            for (uint var = 0; var < count; var++)
+            for (uint index = 0; index < count; index++)
             {
-                reference.Add(new FieldValue(baseword + (start + var).ToString(), (ushort)(start + var)));
+                reference.Add(new FieldValue(baseword + (start + index).ToString(), (ushort)(start + index)));
             }
         }
-        void FieldValueCreator(ObservableCollection<FieldValue> reference, string baseword, string descrpition, uint count, byte start)
+        void FieldValueCreator(ObservableCollection<FieldValue> reference, string baseword, string description, uint count, byte start)
         {
             // This follows the same numbering rule as the other overload, but the index appears
             // twice: once right after baseword and once after the description. Example:
             // ("IADCREF", "ADC1 current source", 4, 0) appends "IADCREF0: ADC1 current source 0"
             // with code 0, up to "IADCREF3: ADC1 current source 3" with code 3.
-            for (uint var = 0; var < count; var++)
+            for (uint index = 0; index < count; index++)
             {
-                reference.Add(new FieldValue(baseword + (start + var).ToString() + ": " + descrpition + " " + (start + var).ToString(), (ushort)(start + var)));
+                reference.Add(new FieldValue(baseword + (start + index).ToString() + ": " + description + " " + (start + index).ToString(), (ushort)(start + index)));
             }
         }
     }
