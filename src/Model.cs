@@ -262,17 +262,16 @@ namespace WPFControl
             Boolean do_periodic_read = (Boolean) e.Argument;
             do
             {
-                Byte[] rgSpiRead = { };
                 foreach (Register thisRegister in AllRegisters)
                 {
-                    rgSpiRead = this.ReadFromRegister(thisRegister.Address);
+                    Byte[] rgSpiRead = this.ReadFromRegister(thisRegister.Address);
                     // Bytes 2 and 3 of the reply hold the value high byte first, e.g. 0x12, 0x34
                     // gives 0x1234. Setting content updates the fields without raising the write
                     // event, so polling never writes back.
                     thisRegister.content = (ushort)((rgSpiRead[2] << 8) | rgSpiRead[3]);
-                    // Status flags are cached from register 35 (RDY, NFLT, OPM) and register 40
-                    // (FLYBFSM). Register 40 is expected to have a non-null Fields collection.
-                    if (thisRegister.Address == 35)
+                    // Status flags are cached from STATUSP (RDY, NFLT, OPM) and DIAGFLY (FLYBFSM).
+                    // DIAGFLY is expected to have a non-null Fields collection.
+                    if (thisRegister.Address == mregisters.STATUSP.Address)
                     {
                         if (thisRegister.Fields != null)
                         {
@@ -305,7 +304,7 @@ namespace WPFControl
                             }
                         }
                     }
-                    if (thisRegister.Address == 40)
+                    if (thisRegister.Address == mregisters.DIAGFLY.Address)
                     {
                         foreach (RegisterField thisField in thisRegister.Fields)
                         {
@@ -331,7 +330,7 @@ namespace WPFControl
 
         private void readAllRegisters_CycleCompleted(object sender, ProgressChangedEventArgs e)
         {
-            ReadAllRegistersCompleted?.Invoke(sender, (EventArgs)e);
+            ReadAllRegistersCompleted?.Invoke(sender, e);
         }
 
         private void subscribeRegisterUpdates()
@@ -387,14 +386,12 @@ namespace WPFControl
             lock (mspi_lock)
             {
 
-                int result;
-
                 // Configure SPI
-                result = musb_spi_bridge.Spi_config(bitrate, (Byte)MCP2210.M_MCP2210_SPI_MODE1, 4);
+                musb_spi_bridge.Spi_config(bitrate, (Byte)MCP2210.M_MCP2210_SPI_MODE1, 4);
 
-                Byte[] crc_value = new Byte[2];
-                crc_value[0] = offset_address;
-                crc_value[1] = 0;
+                Byte[] crc_input = new Byte[2];
+                crc_input[0] = offset_address;
+                crc_input[1] = 0;
 
                 // Calculate CRC
                 Byte calculated_CRC;
@@ -402,7 +399,7 @@ namespace WPFControl
                 // the frame bytes 0xFF, 0, address in reverse order, as the write frame does. With
                 // CRC off the fixed byte 0xF1 is sent.
                 if(mCRC_activated)
-                    calculated_CRC = CalculateCRC(crc_value, 0xFF);
+                    calculated_CRC = CalculateCRC(crc_input, 0xFF);
                 else
                     calculated_CRC = 0xF1;
 
@@ -413,8 +410,7 @@ namespace WPFControl
                 musb_spi_bridge.Spi_transmit(regstr, active_cs_pin);
 
                 regstr = new Byte[] { calculated_CRC, 0xff, 0, offset_address };
-                Byte[] readValue = musb_spi_bridge.Spi_transmit(regstr, active_cs_pin);
-                return readValue;
+                return musb_spi_bridge.Spi_transmit(regstr, active_cs_pin);
             }
         }
 
@@ -426,10 +422,8 @@ namespace WPFControl
             lock (mspi_lock)
             {
 
-                int result;
-
                 // Configure SPI
-                result = musb_spi_bridge.Spi_config(bitrate, (Byte)MCP2210.M_MCP2210_SPI_MODE1, 4);
+                musb_spi_bridge.Spi_config(bitrate, (Byte)MCP2210.M_MCP2210_SPI_MODE1, 4);
 
                 // On a little-endian host byte 0 is the low byte. Only bytes 0 and 1 are sent, so
                 // bits above 15 are dropped. E.g. 0x1234 to address 0x05 goes out as { crc, 0x05,
@@ -444,8 +438,7 @@ namespace WPFControl
                     calculated_CRC = 0xF1;
 
                 Byte[] rgspiWrite = new Byte[] { calculated_CRC, offset_address, byte_values[1], byte_values[0] };
-                Byte[] readValue = musb_spi_bridge.Spi_transmit(rgspiWrite, active_cs_pin);
-                return readValue;
+                return musb_spi_bridge.Spi_transmit(rgspiWrite, active_cs_pin);
             }
         }
 
@@ -481,8 +474,7 @@ namespace WPFControl
                 }
             }
 
-            Byte inv_crc = (Byte)(~crc & 0xFF);
-            return inv_crc;
+            return (Byte)(~crc & 0xFF);
         }
 
     }
