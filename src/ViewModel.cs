@@ -58,7 +58,7 @@ namespace WPFControl
         private ObservableCollection<FieldValue> _FieldSettings;
         private String _SelectionChangedColor;
 
-        FieldValue SelecedValuePrevious;
+        FieldValue SelectedValuePrevious;
 
         public String FieldName
         {
@@ -119,7 +119,7 @@ namespace WPFControl
         {
             get
             {
-                if (mField.SelectedValue != SelecedValuePrevious)
+                if (mField.SelectedValue != SelectedValuePrevious)
                 {
                     SelectionChangedColor = "#AB377A";
                 }
@@ -127,7 +127,7 @@ namespace WPFControl
                 {
                     SelectionChangedColor = "#5EA290";
                 }
-                SelecedValuePrevious = mField.SelectedValue;
+                SelectedValuePrevious = mField.SelectedValue;
                 return mField.SelectedValue;
             }
             set
@@ -137,7 +137,7 @@ namespace WPFControl
                 // out. Setting the baseline keeps the next read from flagging this change.
                 mField.SelectedValueChanged -= OnSelectedValueChanged;
                 mField.SelectedValue = value;
-                SelecedValuePrevious = value;
+                SelectedValuePrevious = value;
                 OnPropertyChanged("SelectedValue");
                 mField.SelectedValueChanged += OnSelectedValueChanged;
             }
@@ -436,7 +436,7 @@ namespace WPFControl
                     // Example: content 0x00B0, start bit 4, length 4 gives (0x00B0 >> 4) & 0xF =
                     // 0xB. A value with no matching entry in Values leaves the previous selection.
                     // If several entries match, the last one wins.
-                    fieldValue = (UInt16)(((UInt16)(content >> (UInt16)thisField.FieldStartBit)) & ((UInt16)Math.Pow(2, thisField.FieldLength) - 1));
+                    fieldValue = (UInt16)((content >> (UInt16)thisField.FieldStartBit) & ((UInt16)Math.Pow(2, thisField.FieldLength) - 1));
                     foreach (FieldValue thisFieldValue in thisField.Values)
                     {
                         if (fieldValue == thisFieldValue.Value)
@@ -448,7 +448,7 @@ namespace WPFControl
             {
                 foreach (RegisterFieldBase thisField in BaseFields)
                 {
-                    fieldValue = (UInt16)(((UInt16)(content >> (UInt16)thisField.FieldStartBit)) & ((UInt16)Math.Pow(2, thisField.FieldLength) - 1));
+                    fieldValue = (UInt16)((content >> (UInt16)thisField.FieldStartBit) & ((UInt16)Math.Pow(2, thisField.FieldLength) - 1));
                     thisField.SelectedNumValue = fieldValue;
                 }
             }
