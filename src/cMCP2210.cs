@@ -105,16 +105,16 @@ namespace SmartSenseRegister
         {
             Byte[] received = new Byte[data.Length];
             uint transfer_size = (uint)data.Length;
-            MCP2210.M_Mcp2210_xferSpiData(mhandle, data, received, ref mbitrate, ref transfer_size, (uint)1 << (int)cs_pin);
+            MCP2210.M_Mcp2210_xferSpiData(mhandle, data, received, ref mbitrate, ref transfer_size, 1u << (int)cs_pin);
             return received;
         }
 
         public void setGPO(GPx pin, GPx_state state)
         {
             if (state == GPx_state.HIGH)
-                mgpio_levels |= (uint)1 << (int)pin;
+                mgpio_levels |= 1u << (int)pin;
             else
-                mgpio_levels &= ~((uint)1 << (int)pin);
+                mgpio_levels &= ~(1u << (int)pin);
 
             uint pin_levels = 0;
             MCP2210.M_Mcp2210_SetGpioPinVal(mhandle, mgpio_levels, ref pin_levels);
